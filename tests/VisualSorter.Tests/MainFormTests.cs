@@ -186,7 +186,7 @@ namespace VisualSorter.Tests
         }
 
         // A picture whose pixels all differ
-        internal static Bitmap Picture( int width, int height )
+        private static Bitmap Picture( int width, int height )
         {
             Bitmap bitmap = new Bitmap( width, height );
             for ( int y = 0; y < height; y++ )
@@ -195,7 +195,7 @@ namespace VisualSorter.Tests
             return bitmap;
         }
 
-        internal static bool Same( Bitmap a, Bitmap b )
+        private static bool Same( Bitmap a, Bitmap b )
         {
             if ( a.Size != b.Size ) return false;
             for ( int y = 0; y < a.Height; y++ )
