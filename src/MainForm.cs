@@ -361,6 +361,8 @@ namespace VisualSorter
 				// Throwing sends a bad extension through the same error message. The previously
 				// loaded image is left in place.
 				if ( !IsImageFile( path ) ) throw new Exception( "Not an image file" );
+				SortableBitmap previousBmp = bmp;
+				Bitmap previousBitmap = originalBitmap;
 				originalBitmap = new Bitmap( path );
 
 				switch ( comboMethod.Text )
@@ -377,6 +379,9 @@ namespace VisualSorter
 				bmp.OnSortProgress += new SortableBitmap.SortProgressEventHandler( bmp_OnSortProgress );
 				bmp.OnSortFinished += new SortableBitmap.SortFinishedEventHandler( bmp_OnSortFinished );
 				bmp.PauseEvent = pauseEvent;
+				// The previous images are released once the new ones are built.
+				if ( previousBmp != null ) previousBmp.Dispose();
+				if ( previousBitmap != null ) previousBitmap.Dispose();
 				
 				// The form is sized to fit the image beside the algorithm strip and under the main
 				// toolbar, matching the offsets used in OnPaint. For example, a 200x150 image with
