@@ -32,7 +32,7 @@ namespace VisualSorter
             get { return firstPixel; }
             // Unlike Index, the pointer can be reassigned.
             set { firstPixel = value; }
-        }//prop firstPixel
+        }//prop FirstPixel
 
         /// <summary>
         /// Gets the index of the line in its parent bitmap.

@@ -284,7 +284,7 @@ namespace VisualSorter
 			}//if
 		}//buttonPause_Click
 
-		//Event handler for the "Stop" toggle button
+		//Event handler for the "Stop" button
 		private void buttonStop_Click(object sender, System.EventArgs e)
 		{
 			if ( bmp != null )
